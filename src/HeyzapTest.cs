@@ -37,10 +37,20 @@ public class HeyzapTest : MonoBehaviour
 		
 	}
 
+	/// <summary>
+	/// A watched video gives the reward; one that is not available shows the message.
+	/// </summary>
 	public void ShowRewardedVideo(){
 
-		
-
+		callBacksReceived = AdsAll.Instance.ShowRewardedVideo();
+		if (callBacksReceived)
+		{
+			DelayInReward();
+		}
+		else
+		{
+			CheckIfAnyCallBacksReceived();
+		}
 	}
 
 	/// <summary>
@@ -52,8 +62,7 @@ public class HeyzapTest : MonoBehaviour
 
 	public void ShowInterstitial(){
 
-			
-
+		AdsAll.Instance.ShowInterstitial();
 	}
 
 	/// <summary>

@@ -35,8 +35,17 @@ public class NativeShare : MonoBehaviour {
     }
     IEnumerator TakeScreenShot()
     {
-        // Waits for the end of the frame so everything has been drawn before any capture.
+        // Waits for the end of the frame so everything has been drawn before the capture.
         yield return new WaitForEndOfFrame();
+
+        _screenShot = new Texture2D(resWidth, resHeight, TextureFormat.RGB24, false);
+        _screenShot.ReadPixels(new Rect(0, 0, resWidth, resHeight), 0, 0);
+        _screenShot.Apply();
+
+        imagePath = System.IO.Path.Combine(Application.persistentDataPath, "screenshot.png");
+        System.IO.File.WriteAllBytes(imagePath, _screenShot.EncodeToPNG());
+
+        ShareImage();
     }
 
 
@@ -49,10 +58,12 @@ public class NativeShare : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Only waits 0.05 seconds; the text, image path, url and subject are not used here.
+    /// After 0.05 seconds hands the text and the image to the phone's share sheet; url and subject
+    /// are not used.
     /// </summary>
     IEnumerator Share(string shareText, string imagePath, string url, string subject = "")
     {
         yield return new WaitForSeconds(.05f);
+        ShareSheet.Open(shareText, imagePath);
     }
 }

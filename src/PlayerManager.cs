@@ -849,12 +849,14 @@ public class PlayerManager : MonoBehaviour
         {
             atWaterSurface = true;
             GetComponent<PlayerOxygenBar>().FillOxygen();
+            GetComponent<PlayerOxygenBar>().StopDepletingOxygen();
         }
 
         if (collision.name == "L_7PlaceToBreathe1")
         {
             atWaterSurface = true;
             GetComponent<PlayerOxygenBar>().FillOxygen();
+            GetComponent<PlayerOxygenBar>().StopDepletingOxygen();
         }
 
         if (collision.name == "Level9Reached")
@@ -1233,13 +1235,13 @@ public class PlayerManager : MonoBehaviour
         }
 
         // This level always restarts in the submarine facing right, whatever the mode was before.
-        if (GameManager.instance.currentWorld == GameManager.World.oldWorld && GameManager.instance.currentLevel == 9)
+        if (GameManager.instance.currentWorld == GameManager.World.classic && GameManager.instance.currentLevel == 9)
         {
             SwitchControls(CurrentControls.submarine);
             transform.GetChild(3).localScale = new Vector3(1, 1, 1);
         }
 
-        if (GameManager.instance.currentWorld == GameManager.World.oldWorld)
+        if (GameManager.instance.currentWorld == GameManager.World.classic)
         {
             // These two levels restart with oxygen at 0.45 instead of full.
             if (GameManager.instance.currentLevel == 6 || GameManager.instance.currentLevel == 7)

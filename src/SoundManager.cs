@@ -26,10 +26,20 @@ public class SoundManager : MonoBehaviour
 
     public void PlayStartUIClickClip()
     {
+        if (PlayerPrefs.GetString("IsSoundOn") == "Yes")
+        {
+            UIClickSource.clip = mainStartClip;
+            UIClickSource.Play();
+        }
     }
 
     public void PlayNormalUIClickClip()
     {
+        if (PlayerPrefs.GetString("IsSoundOn") == "Yes")
+        {
+            UIClickSource.clip = UINormalClickClip;
+            UIClickSource.Play();
+        }
     }
     public void PlayCharacterActionClip(AudioClip clip)
     {

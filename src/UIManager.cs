@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+using UnityEngine.Purchasing;
 using Firebase.Analytics;
 
 /// <summary>
@@ -398,6 +399,10 @@ public class UIManager : MonoBehaviour
     public void StartPurchasing(string iapID)
     {
         Debug.Log("Start pruchasing");
+        if (Store.Purchase(iapID))
+        {
+            RemoveAdsManually();
+        }
     }
 
     public void ClickOnPauseButton()
