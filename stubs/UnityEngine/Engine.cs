@@ -76,8 +76,22 @@ namespace UnityEngine
             }
         }
 
+        // Exceptions thrown by the game's scripts during the loop; as in the engine, they are printed
+        // and the frame goes on.
+        public static readonly List<Exception> errors = new List<Exception>();
+
+        static void Report(Exception e, string where)
+        {
+            errors.Add(e);
+            Console.WriteLine("[exception] " + where + ": " + e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
+        }
+
         // Calls a message on one behaviour, if it has it.
-        internal static void Send(MonoBehaviour b, string message, params object[] args) => Call(b, message, args);
+        internal static void Send(MonoBehaviour b, string message, params object[] args)
+        {
+            try { Call(b, message, args); }
+            catch (Exception e) { Report(e, b.GetType().Name + "." + message); }
+        }
 
         // Calls a message on every live behaviour of an object, as contacts and application pause do.
         internal static void SendToObject(GameObject o, string message, object arg)
@@ -112,7 +126,10 @@ namespace UnityEngine
         // Runs a coroutine to its next yield and records what it waits for.
         static void Step(Coroutine c)
         {
-            if (!c.routine.MoveNext())
+            bool more;
+            try { more = c.routine.MoveNext(); }
+            catch (Exception e) { Report(e, c.owner.GetType().Name + " coroutine"); more = false; }
+            if (!more)
             {
                 Coroutines.Remove(c);
                 return;
@@ -131,21 +148,21 @@ namespace UnityEngine
         internal static void DestroyNow(Object obj)
         {
             if (!obj) return;
-            if (obj is GameObject go)
+            if (obj is Transform || obj is GameObject)
             {
+                GameObject go = obj is Transform tr ? tr.gameObject : (GameObject)obj;
                 foreach (Transform child in go.transform) DestroyNow(child.gameObject);
-                foreach (Component c in go.components.ToList()) DestroyNow(c);
+                foreach (Component c in go.components.ToList()) DestroyComponent(c);
                 go.transform.parent?.children.Remove(go.transform);
                 go.destroyed = true;
                 Objects.Remove(go);
                 return;
             }
-            if (obj is Transform tr)
-            {
-                DestroyNow(tr.gameObject);
-                return;
-            }
-            Component comp = (Component)obj;
+            DestroyComponent((Component)obj);
+        }
+
+        static void DestroyComponent(Component comp)
+        {
             if (comp is MonoBehaviour b)
             {
                 if (b.live && !building) Send(b, "OnDisable");
@@ -260,7 +277,7 @@ namespace UnityEngine
                 {
                     if (!Invokes.Contains(t)) continue;
                     if (t.repeat >= 0f) t.due += Math.Max(t.repeat, 1e-4f); else Invokes.Remove(t);
-                    if (!t.owner.destroyed) Call(t.owner, t.method);
+                    if (!t.owner.destroyed) Send(t.owner, t.method);
                 }
                 foreach (Coroutine c in Coroutines.Where(c => !c.atEndOfFrame && c.resumeFrame <= Time.frameCount && c.resumeAt <= Time.time).ToList())
                     if (Coroutines.Contains(c)) Step(c);
