@@ -107,6 +107,8 @@ public static class Program
                 + ", controls " + p.currentControls + (p.onIce ? " on ice" : "") + (p.grounded ? ", grounded" : ", in the air") + (p.dead ? ", dead" : ""));
             s.AppendLine("oxygen: " + game.player.GetComponent<PlayerOxygenBar>().oxygenLeft.ToString("0.00"));
             s.AppendLine("message: " + UIManager._instance.genericMessageText.text);
+            s.AppendLine("levels shown: " + string.Join(", ", Enumerable.Range(0, game.allLevels.childCount).Select(game.allLevels.GetChild)
+                .Where(l => l.gameObject.activeInHierarchy).Select(l => l.name)));
         }
         foreach (TextMesh t in Engine.AllObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<TextMesh>()).Where(t => t != null))
             s.AppendLine("text: " + t.text + " at " + t.transform.position);

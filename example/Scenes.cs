@@ -186,7 +186,7 @@ public static class Scenes
         continueButton.AddComponent<CanvasGroup>();
         UIText("RemainingChancesText", continueButton.transform);
         ui.gameOverScreen = new GameOverScreen { screen = gameOver, mainMenuBtn = mainMenuButton, continueButton = continueButton };
-        game.continueButton = continueButton;
+        game.continueButton = Make("ContinueOption", gameOver.transform);
         ui.gameCompleteScreen = new GameCompleteScreen { screen = Make("GameCompleteScreen", c, active: false) };
         ui.selectModePanel = Make("SelectModePanel", c, active: false);
         ui.genericMessageText = UIText("GenericMessageText", c);

@@ -1204,6 +1204,9 @@ public class PlayerManager : MonoBehaviour
 
     public void ResetPlayer()
     {
+        // A hazard on the new world's last level leaves the body kinematic; a restart makes it
+        // dynamic again.
+        GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
         GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         GetComponent<BoxCollider2D>().enabled = true;
         leftButtonPressed = false;
