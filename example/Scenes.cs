@@ -302,11 +302,11 @@ public static class Scenes
         Tagged("L_7DecrementOxygen", "Untagged", classic[7], -2.2f, -0.5f, 0.4f, 1f);
         triggers.level8Submarine = Tagged("SubmarinePickup", "Submarine", classic[8], -1.5f, -0.5f, 0.5f, 0.5f);
         Tagged("Level9Reached", "Untagged", classic[8], 2.5f, -0.5f, 0.3f, 1f);
-        Tagged("Tile", "WallColliders", classic[8], 1f, -0.9f, 0.5f, 0.2f, false).AddComponent<BreakTiles>();
+        Tagged("Tile", "WallColliders", classic[8], 2f, -0.9f, 0.5f, 0.2f, false).AddComponent<BreakTiles>();
 
         // Classic levels 12 and 13: ice; level 12 also has the shrinking ice block
-        Tagged("L_11IceTrigger", "GameTrigger", classic[10], 0.5f, -0.5f, 0.2f, 1f);
-        Tagged("L_12IceTrigger", "GameTrigger", classic[11], 0.5f, -0.5f, 0.2f, 1f);
+        Tagged("L_11IceTrigger", "GameTrigger", classic[10], 0f, -0.5f, 0.2f, 1f);
+        Tagged("L_12IceTrigger", "GameTrigger", classic[11], 0f, -0.5f, 0.2f, 1f);
         triggers.w1L11IceBlock = Make("IceBlock", classic[10], -1f, 1f).transform;
 
         // The last classic level: the end text, the top bricks and the end buttons

@@ -51,7 +51,12 @@ public class JobTests : GameTest
         Assert.True(Shown("MainMenuScreen"));
         Assert.False(Shown("WorldSelectionScreen"));
 
-        Do("click GameManager.OnClick1LifeMode", "click GameManager.SetupGame new", "wait 30");
+        Do("offline", "click GameManager.OnClick1LifeMode", "click GameManager.SetupGame classic", "wait 1");
+        Assert.True(Shown("MessageText"));
+        Assert.False(Game.player.gameObject.activeSelf);
+        Assert.False(Game.gameRunning);
+
+        Do("online", "click GameManager.SetupGame new", "wait 30");
         Assert.Equal(GameManager.World.newWorld, Game.currentWorld);
         Assert.True(Shown("MainGameplayScreen"));
         Assert.True(Game.gameRunning);
@@ -178,6 +183,14 @@ public class JobTests : GameTest
         Do("click UIManager.ClickToUnPauseGame", "wait 10", "key D up");
         Assert.False(Shown("GamePauseScreen"));
         Assert.True(PlayerPos.x > 0.2f);
+
+        Game.usePauseOverride = true;
+        Engine.ApplicationPause(true);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(0f, AudioListener.volume);
+        Engine.ApplicationPause(false);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1f, AudioListener.volume);
     }
 
     [Fact]
