@@ -89,9 +89,7 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
-        public Transform transform => collider?.transform;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -224,7 +222,7 @@ namespace UnityEngine
                 var (min, max) = c.Bounds();
                 float tMin = 0f, tMax = distance;
                 if (!Slab(origin.x, dir.x, min.x, max.x, ref tMin, ref tMax) || !Slab(origin.y, dir.y, min.y, max.y, ref tMin, ref tMax)) continue;
-                if (tMin < best.distance) best = new RaycastHit2D { collider = c, distance = tMin, point = origin + dir * tMin };
+                if (tMin < best.distance) best = new RaycastHit2D { collider = c, distance = tMin };
             }
             return best.collider == null ? new RaycastHit2D() : best;
         }
