@@ -104,7 +104,7 @@ public static class Program
                 + ", continues left " + UIManager._instance.gameOverScreen.noOfChancesLeftToUseContinue);
             PlayerManager p = game.player.GetComponent<PlayerManager>();
             s.AppendLine("player: " + game.player.name + (game.player.gameObject.activeSelf ? "" : " (hidden)") + " at " + game.player.position
-                + ", controls " + p.currentControls + (p.onIce ? " on ice" : "") + (p.grounded ? ", grounded" : ", in the air") + (p.dead ? ", dead" : ""));
+                + (game.player.parent == p.realParent ? "" : " on " + game.player.parent.name) + ", controls " + p.currentControls + (p.onIce ? " on ice" : "") + (p.grounded ? ", grounded" : ", in the air") + (p.dead ? ", dead" : ""));
             s.AppendLine("oxygen: " + game.player.GetComponent<PlayerOxygenBar>().oxygenLeft.ToString("0.00"));
             s.AppendLine("message: " + UIManager._instance.genericMessageText.text);
             s.AppendLine("levels shown: " + string.Join(", ", Enumerable.Range(0, game.allLevels.childCount).Select(game.allLevels.GetChild)
@@ -112,6 +112,8 @@ public static class Program
         }
         foreach (TextMesh t in Engine.AllObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<TextMesh>()).Where(t => t != null))
             s.AppendLine("text: " + t.text + " at " + t.transform.position);
+        s.AppendLine("animations playing: " + string.Join(", ", Engine.AllObjects.Where(o => o.activeInHierarchy && o.GetComponent<Animation>() != null
+            && o.GetComponent<Animation>().isPlaying).Select(o => o.name)));
         s.AppendLine("last URL: " + Application.openedURLs.LastOrDefault());
         s.AppendLine("ads: " + AdsAll.Instance.interstitialsShown + " interstitials, " + AdsAll.Instance.videosShown + " videos; notifications pending: "
             + Assets.SimpleAndroidNotifications.NotificationManager.pending.Count);
