@@ -200,7 +200,7 @@ namespace UnityEngine
             Transform t = copy.transform, o = original.transform;
             map[o] = t;
             t.localPosition = o.localPosition; t.localRotation = o.localRotation; t.localScale = o.localScale;
-            if (parent != null) { parent.children.Add(t); typeof(Transform).GetField("_parent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(t, parent); }
+            if (parent != null) { parent.children.Add(t); t._parent = parent; }
             foreach (Component c in original.components.Where(c => !(c is Transform)))
             {
                 Component cc = (Component)c.ShallowCopy();

@@ -30,11 +30,8 @@ namespace UnityEngine
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) => Engine.RootOf(target).keptOnLoad = true;
 
-        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
-        {
-            GameObject clone = Engine.Clone(original, position, rotation);
-            return clone;
-        }
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) =>
+            Engine.Clone(original, position, rotation);
 
         public static Object FindObjectOfType(Type type) =>
             Engine.Components.FirstOrDefault(c => type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
@@ -142,7 +139,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
-        Transform _parent;
+        internal Transform _parent;
         internal readonly List<Transform> children = new List<Transform>();
 
         public Transform parent { get => _parent; set => SetParent(value); }
