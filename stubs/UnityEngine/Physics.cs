@@ -148,7 +148,7 @@ namespace UnityEngine
                 if (dy != rb.velocity.y * dt) rb.velocity.y = 0;
                 rb.transform.position = new Vector3(p.x, p.y + dy, p.z);
             }
-            UpdateContacts();
+            UpdateContacts(all);
         }
 
         // How far the body's solid colliders may move along one axis before meeting another solid.
@@ -173,9 +173,9 @@ namespace UnityEngine
             return d;
         }
 
-        static void UpdateContacts()
+        // Moving bodies changes no collider's usability, so the step's list serves here too.
+        static void UpdateContacts(List<Collider2D> all)
         {
-            List<Collider2D> all = Engine.Components.OfType<Collider2D>().Where(c => c.Usable).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             var bounds = all.ToDictionary(c => c, c => c.Bounds());
             foreach (Collider2D a in all.Where(c => c.attachedRigidbody != null))
