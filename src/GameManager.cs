@@ -749,10 +749,11 @@ public class GameManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Removes one character per call; with empty endText, Remove(-1) throws.
+    /// Removes the last character every 0.01 s until endText is empty, then types the error.
     /// </summary>
     public IEnumerator HideEndText()
     {
+		while (true) {
 			String text = "";
 			text = endText.text;
 		text = text.Remove(text.Length - 1);
@@ -767,14 +768,14 @@ public class GameManager : MonoBehaviour {
         }
 
 		yield return new WaitForSeconds (0.01f);
-
+		}
 
     }
 
     public IEnumerator ShowEndTextError()
     {
 
-		int length = 1;
+		for (int length = 1; length <= errorStr.Length; length++) {
 		String text = endText.text;
 		String tempText= errorStr.Substring(0, length);
 		endText.text = tempText;
@@ -783,13 +784,14 @@ public class GameManager : MonoBehaviour {
 		{
 			yield return new WaitForSeconds(0.1f);
 		}
+		}
 
     }
 
     public IEnumerator ShowFinalText()
     {
 
-		int length = 1;
+		for (int length = 1; length <= finalText.Length; length++) {
 		String text = endText.text;
 		String tempText= finalText.Substring(0, length);
 		endText.text = tempText;
@@ -798,13 +800,15 @@ public class GameManager : MonoBehaviour {
 		{
 			yield return new WaitForSeconds(0.15f);
 		}
+		}
 
     }
 
     public IEnumerator StartFallingBricks()
     {
-        // Only one random brick drops per coroutine run; the ending text is queued only when the
+        // A random brick drops every 0.1 s; the ending text is queued only when the
         // last brick has left the top parent and the player is alive.
+        while (true) {
         var r = UnityEngine.Random.Range(0, lastLevelTopBricksParent.transform.childCount);
         lastLevelTopBricksParent.GetChild(r).GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
         lastLevelTopBricksParent.GetChild(r).SetParent(UsedBricksParent);
@@ -818,6 +822,7 @@ public class GameManager : MonoBehaviour {
             yield break;
         }
         yield return new WaitForSeconds(0.1f);
+        }
     }
 
     public void ShowFinalTextLater()

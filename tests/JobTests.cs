@@ -283,17 +283,19 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Ending_SelfDestructDropsABrick_CutsTheText_AndShakesTheCamera()
+    public void Ending_SelfDestructDropsEveryBrick_TypesTheErrorThenTheFinalText_AndShakesTheCamera()
     {
         StartWorld();
         JumpToLevel(13);
-        Do("click EndButtonsManager.SelfDestruct", "wait 30");
-        Assert.Equal(4, Game.lastLevelTopBricksParent.childCount);
-        Assert.Equal(1, Game.UsedBricksParent.childCount);
+        Do("click EndButtonsManager.SelfDestruct", "wait 60");
+        Assert.Equal(0, Game.lastLevelTopBricksParent.childCount);
+        Assert.Equal(5, Game.UsedBricksParent.childCount);
         Assert.True(Game.UsedBricksParent.GetChild(0).position.y < 3.9f);
-        Assert.Equal("THE END", Game.endText.text);
+        Assert.Equal("Error!!!", Game.endText.text);
         Assert.True(Camera.main.GetComponent<CameraShake>().shakeDuration > 900);
         Assert.NotEqual(new Vector3(0, 0, -10), Camera.main.transform.position);
+        Do("wait 1200");
+        Assert.Equal("You were not supposed to be still alive. \nThis is just the start\nNew Levels next week.....", Game.endText.text);
 
         Do("click EndButtonsManager.Rate");
         Assert.Contains("play.google.com", Application.openedURLs.Last());
