@@ -291,6 +291,9 @@ public static class Scenes
         GameObject joystick = Make("PongJoystick", pong.transform, 0, 0.4f);
         joystick.tag = "PongJoystick";
         joystick.AddComponent<PolygonCollider2D>().isTrigger = true;
+        triggers.pongPlatform = pongManager;
+        triggers.pongPlatformStartPos = pong.transform.position;
+        triggers.pongJoystickTrigger = joystick.GetComponent<PolygonCollider2D>();
         triggers.moveBlockFromTopToBlock = Animated("BlockFromTop", classic[3], 0, 3);
         GameObject leftEnd = Make("BallReachedLeftEnd", classic[3], -2.5f, 0);
         triggers.triggerWhenBallReachedLeftEnd = Box(leftEnd, 0.3f, 0.3f, true);

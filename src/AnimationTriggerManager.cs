@@ -17,6 +17,9 @@ public class AnimationTriggerManager : MonoBehaviour
     public Transform w1L11IceBlock;
     public float w1L11ScaleStep = 0.1f;
     public Collider2D triggerWhenBallReachedLeftEnd;
+    public PongManager pongPlatform;
+    public Vector3 pongPlatformStartPos;
+    public Collider2D pongJoystickTrigger;
 
     Transform player;
 
@@ -157,6 +160,14 @@ public class AnimationTriggerManager : MonoBehaviour
         if (world == GameManager.World.classic && level == 8)
         {
             level8Submarine.SetActive(true);
+        }
+
+        // The pong level: the paddle stops where it started and the joystick takes the player again.
+        if (world == GameManager.World.classic && level == 3)
+        {
+            pongPlatform.SetSpeed(0);
+            pongPlatform.transform.position = pongPlatformStartPos;
+            pongJoystickTrigger.enabled = true;
         }
     }
 

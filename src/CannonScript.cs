@@ -40,6 +40,11 @@ public class CannonScript : MonoBehaviour
 
     public void ResetLater()
     {
+        // Bullets fired before the restart are removed.
+        foreach (CannonBulletScript bullet in GetComponentsInChildren<CannonBulletScript>())
+        {
+            Destroy(bullet.gameObject);
+        }
     }
     
 }

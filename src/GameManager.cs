@@ -371,7 +371,9 @@ public class GameManager : MonoBehaviour {
 
         // Cached so the input forwarders below act on the newly chosen character.
         playerManager = player.GetComponent<PlayerManager>();
-
+		// Edit mode plays at once, so the chosen character is shown.
+		if (editModeOn)
+			player.gameObject.SetActive(true);
 
 		oxygenBarImage.objectToFollow = player;
 		AnimationTriggerManager.instance.SetPlayer(player);
@@ -536,6 +538,7 @@ public class GameManager : MonoBehaviour {
 
 				if (currentLevel == 10) {
 					player.GetComponent<DropBombs> ().DestroyBombsAndExplosions ();
+					player.GetComponent<PlayerManager> ().SwitchControls (PlayerManager.CurrentControls.normal);
 				}
 
 
@@ -853,7 +856,6 @@ public class GameManager : MonoBehaviour {
 			classicWorldParent.gameObject.SetActive (false);
 		}
 
-		currentLevel = data.levelNum;
 		allLevels.gameObject.SetActive(true);
 
 
@@ -863,6 +865,7 @@ public class GameManager : MonoBehaviour {
 
 
         allLevels.GetChild(currentLevel).gameObject.SetActive(false);
+		currentLevel = data.levelNum;
 
 		player.GetComponent<PlayerManager> ().SwitchControls (data.controls);
 

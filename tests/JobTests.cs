@@ -313,6 +313,7 @@ public class JobTests : GameTest
         Assert.False(Shown("TestUI"));
         Assert.Equal(4, Game.currentLevel);
         Assert.True(Level(4).gameObject.activeSelf);
+        Assert.False(Level(0).gameObject.activeSelf);
         Assert.Equal(PlayerManager.CurrentControls.underWater, Player.currentControls);
 
         Scenes.TestMode = false;
@@ -321,6 +322,9 @@ public class JobTests : GameTest
         Assert.True(Game.gameRunning);
         Assert.True(Shown("MainGameplayScreen"));
         Assert.False(Shown("MainMenuScreen"));
+        Do("wait 30", "key D down", "wait 10", "key D up");
+        Assert.True(Shown(Game.player.name));
+        Assert.True(PlayerPos.x > 0.1f);
     }
 
     [Fact]

@@ -154,7 +154,9 @@ public class ControlRules : GameTest
     public void OnIceThePlayerSpeedsUpAndSlides_WithEachIceLevelsValues()
     {
         StartWorld();
-        JumpToLevel(10);
+        JumpToLevel(9);
+        Do("offline", "click GameManager.LoadNextLevel", "wait 30");
+        Assert.Equal(PlayerManager.CurrentControls.normal, Player.currentControls);
         Assert.True(Player.onIce);
         Assert.Equal(7f, Player.iceAcceleration);
         Assert.Equal(5f, Player.iceDeacceleration);
@@ -212,16 +214,21 @@ public class TrapRules : GameTest
     {
         StartWorld();
         JumpToLevel(2);
-        Do("key D down", "wait 20", "key D up", "wait 30");
+        Do("key D down", "wait 20", "key D up", "wait 70");
+        Assert.True(Find("Cannon").transform.childCount > 4);
         Do("click GameManager.RestartAtSameLevel", "wait 1");
+        Assert.Equal(4, Find("Cannon").transform.childCount);
         Assert.False(Find("ExtraLongSpike").GetComponent<Animation>().isPlaying);
         Transform fireStick = Find("FireStick").transform;
         Assert.Equal(200f, fireStick.GetComponent<RotateCircularSpike>().rotateSpeed);
         Assert.Equal(RigidbodyType2D.Kinematic, fireStick.GetChild(0).GetComponent<Rigidbody2D>().bodyType);
         Assert.Equal(new Vector3(-0.335f, -0.031f, 0), fireStick.GetChild(0).localPosition);
         Assert.Equal(new Vector3(-3.852f, 0.388f, 0), Find("MovingBlock").transform.localPosition);
-        Do("wait 120");
-        Assert.Equal(4, Find("Cannon").transform.childCount);
+
+        JumpToLevel(3);
+        Do("key D down", "wait 20", "key D up", "click GameManager.RestartAtSameLevel", "wait 30");
+        Assert.Equal(new Vector3(0, -0.9f, 0), Find("PongPlatform").transform.position);
+        Assert.Same(Find("PongPlatform").transform, Game.player.parent);
     }
 
     [Fact]
