@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics, kept plain: every collider is an axis-aligned box scaled by its
-// object's scale (rotation is ignored); dynamic bodies get gravity and forces and stop against solid
-// colliders axis by axis; contacts send the trigger and collision messages.
+// object's scale (rotation is ignored); dynamic bodies get gravity and forces, stop against solid
+// colliders axis by axis and are pushed out of a solid they were moved into; contacts send the
+// trigger and collision messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -140,6 +141,7 @@ namespace UnityEngine
                 rb.force = Vector2.zero;
                 List<Collider2D> own = all.Where(c => !c.isTrigger && c.attachedRigidbody == rb).ToList();
                 List<Collider2D> solids = all.Where(c => !c.isTrigger && c.attachedRigidbody != rb && own.Any(o => Touches(o, c))).ToList();
+                PushOut(rb, own, solids);
                 Vector3 p = rb.transform.position;
                 float dx = Sweep(own, solids, rb.velocity.x * dt, 0);
                 if (dx != rb.velocity.x * dt) rb.velocity.x = 0;
@@ -149,6 +151,31 @@ namespace UnityEngine
                 rb.transform.position = new Vector3(p.x, p.y + dy, p.z);
             }
             UpdateContacts(all);
+        }
+
+        // A body the game moved into a solid by its transform is pushed out the shortest way, and
+        // stops moving into it.
+        static void PushOut(Rigidbody2D rb, List<Collider2D> own, List<Collider2D> solids)
+        {
+            foreach (Collider2D o in own)
+                foreach (Collider2D s in solids.Where(s => Touches(o, s)))
+                {
+                    var (a, b) = (o.Bounds(), s.Bounds());
+                    if (!Overlap(a, b, -Skin)) continue;
+                    float left = b.min.x - a.max.x, right = b.max.x - a.min.x, down = b.min.y - a.max.y, up = b.max.y - a.min.y;
+                    float x = -left < right ? left : right, y = -down < up ? down : up;
+                    Vector3 p = rb.transform.position;
+                    if (Math.Abs(x) < Math.Abs(y))
+                    {
+                        rb.transform.position = new Vector3(p.x + x, p.y, p.z);
+                        if (rb.velocity.x * x < 0) rb.velocity.x = 0;
+                    }
+                    else
+                    {
+                        rb.transform.position = new Vector3(p.x, p.y + y, p.z);
+                        if (rb.velocity.y * y < 0) rb.velocity.y = 0;
+                    }
+                }
         }
 
         // How far the body's solid colliders may move along one axis before meeting another solid.
