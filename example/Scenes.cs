@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public static bool TestMode, EditMode;
+    public static bool TestMode, EditMode, PauseOverride;
     public static readonly int GroundLayer = LayerMask.NameToLayer("Ground"), PlayerLayer = LayerMask.NameToLayer("Player");
     public const int ClassicLevels = 14, NewLevels = 19;
 
@@ -299,13 +299,15 @@ public static class Scenes
         triggers.triggerWhenBallReachedLeftEnd = Box(leftEnd, 0.3f, 0.3f, true);
         triggers.triggerWhenBallReachedLeftEnd.enabled = false;
 
-        // Classic levels 7 and 8: breathing spots; 9: the submarine pickup, a breakable tile and Level9Reached
+        // Classic levels 7 and 8: breathing spots. Level 9 starts at the x where level 8 was left, by
+        // its finish, so its submarine pickup, Level9Reached, breakable tile and finish lie beyond.
         Tagged("L_6PlaceToBreathe1", "Untagged", classic[6], -1.5f, -0.5f, 0.6f, 1f);
         Tagged("L_7PlaceToBreathe1", "Untagged", classic[7], -1.5f, -0.5f, 0.6f, 1f);
         Tagged("L_7DecrementOxygen", "Untagged", classic[7], -2.2f, -0.5f, 0.4f, 1f);
-        triggers.level8Submarine = Tagged("SubmarinePickup", "Submarine", classic[8], -1.5f, -0.5f, 0.5f, 0.5f);
-        Tagged("Level9Reached", "Untagged", classic[8], 2.5f, -0.5f, 0.3f, 1f);
-        Tagged("Tile", "WallColliders", classic[8], 2f, -0.9f, 0.5f, 0.2f, false).AddComponent<BreakTiles>();
+        triggers.level8Submarine = Tagged("SubmarinePickup", "Submarine", classic[8], 3.6f, -0.5f, 0.5f, 0.5f);
+        Tagged("Level9Reached", "Untagged", classic[8], 4.2f, -0.5f, 0.3f, 1f);
+        Tagged("Tile", "WallColliders", classic[8], 4.8f, -0.9f, 0.5f, 0.2f, false).AddComponent<BreakTiles>();
+        classic[8].Find("Finish").localPosition = new Vector3(5.7f, -0.25f, 0);
 
         // Classic levels 12 and 13: ice; level 12 also has the shrinking ice block
         Tagged("L_11IceTrigger", "GameTrigger", classic[10], 0f, -0.5f, 0.2f, 1f);
@@ -351,6 +353,7 @@ public static class Scenes
         game.playerManager = all[0].GetComponent<PlayerManager>();
         game.testModeOn = TestMode;
         game.editModeOn = EditMode;
+        game.usePauseOverride = PauseOverride;
         game.canPlay10LivesMode = false;
 
         GameObject sharing = Make("CharacterForSharing", active: false);
@@ -369,7 +372,7 @@ public static class Scenes
     }
 
     // Levels stand at the same place, one shown at a time: the spawn point, a floor with a step on
-    // the ground layer, spikes to the left and the finish to the right.
+    // the ground layer, spikes to the left and, but on the last level, the finish to the right.
     static Transform World(string name, int count, bool active)
     {
         Transform world = Make(name, active: active).transform;
@@ -384,7 +387,7 @@ public static class Scenes
             step.layer = GroundLayer;
             Box(step, 0.4f, 0.5f);
             Tagged("Spikes", "Obstacle", level, -3f, -0.85f, 0.5f, 0.3f);
-            Tagged("Finish", "FinishTag", level, 3.5f, -0.25f, 0.5f, 2f);
+            if (i < count - 1) Tagged("Finish", "FinishTag", level, 3.5f, -0.25f, 0.5f, 2f);
         }
         return world;
     }

@@ -265,14 +265,17 @@ public class TrapRules : GameTest
     public void TheSubmarinePickupDropsBombsThatBreakTiles_ARestartShowsBothAgain()
     {
         StartWorld();
-        JumpToLevel(8);
-        Do("key A down", "wait 60", "key A up");
+        JumpToLevel(7);
+        // Level 9 starts at the x where level 8's finish was reached, and swimming on takes the pickup.
+        Do("offline", "key D down", "key Space down", "wait 1", "key Space up", "wait 40", "key S down", "wait 1", "key S up", "wait 130", "key D up", "wait 60");
+        Assert.Equal(8, Game.currentLevel);
         Assert.Equal(PlayerManager.CurrentControls.submarine, Player.currentControls);
         Assert.False(Shown("SubmarinePickup"));
+        Assert.True(Player.grounded);
         float y = PlayerPos.y;
         Do("key Space down", "wait 20", "key Space up");
         Assert.True(PlayerPos.y > y + 0.4f);
-        Game.player.position = new Vector3(2f, 2.2f, 0);
+        Game.player.position = new Vector3(4.8f, 2.2f, 0);
         Do("wait 150");
         Assert.False(Shown("Tile"));
         Assert.False(Player.dead);
