@@ -1,6 +1,6 @@
 // The host: loads scene 0, then reads one command a line from standard input or from the file named
 // as the first argument, and prints what it did. --test-mode and --edit-mode set the game manager's
-// inspector flags of the same names.
+// inspector flags of the same names, --pause-override its usePauseOverride.
 using System;
 using System.IO;
 using System.Linq;
@@ -16,6 +16,7 @@ public static class Program
     {
         Scenes.TestMode = args.Contains("--test-mode");
         Scenes.EditMode = args.Contains("--edit-mode");
+        Scenes.PauseOverride = args.Contains("--pause-override");
         string file = args.FirstOrDefault(a => !a.StartsWith("--"));
         TextReader input = file == null ? Console.In : new StreamReader(file);
         Scenes.Register();
@@ -62,6 +63,10 @@ public static class Program
             case "online":
                 Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
                 return "internet reachable";
+            case "apppause":
+                // What the engine does when the app goes to the background (true) and comes back.
+                Engine.ApplicationPause(bool.Parse(w[1]));
+                return "application pause " + w[1];
             case "show":
                 return Show();
         }
@@ -105,7 +110,7 @@ public static class Program
             PlayerManager p = game.player.GetComponent<PlayerManager>();
             s.AppendLine("player: " + game.player.name + (game.player.gameObject.activeSelf ? "" : " (hidden)") + " at " + game.player.position
                 + (game.player.parent == p.realParent ? "" : " on " + game.player.parent.name) + ", controls " + p.currentControls + (p.onIce ? " on ice" : "") + (p.grounded ? ", grounded" : ", in the air") + (p.dead ? ", dead" : ""));
-            s.AppendLine("oxygen: " + game.player.GetComponent<PlayerOxygenBar>().oxygenLeft.ToString("0.00"));
+            s.AppendLine("oxygen: " + game.player.GetComponent<PlayerOxygenBar>().oxygenLeft.ToString("0.00") + ", bar at " + game.oxygenBarImage.transform.position);
             s.AppendLine("message: " + UIManager._instance.genericMessageText.text);
             s.AppendLine("levels shown: " + string.Join(", ", Enumerable.Range(0, game.allLevels.childCount).Select(game.allLevels.GetChild)
                 .Where(l => l.gameObject.activeInHierarchy).Select(l => l.name)));
@@ -117,7 +122,7 @@ public static class Program
         s.AppendLine("last URL: " + Application.openedURLs.LastOrDefault());
         s.AppendLine("ads: " + AdsAll.Instance.interstitialsShown + " interstitials, " + AdsAll.Instance.videosShown + " videos; notifications pending: "
             + Assets.SimpleAndroidNotifications.NotificationManager.pending.Count);
-        s.AppendLine("time scale: " + Time.timeScale + (GUI.lastLabel == null ? "" : ", FPS label: " + GUI.lastLabel));
+        s.AppendLine("time scale: " + Time.timeScale + ", volume: " + AudioListener.volume + (GUI.lastLabel == null ? "" : ", FPS label: " + GUI.lastLabel));
         s.Append("PlayerPrefs: " + string.Join(", ", PlayerPrefs.All.OrderBy(kv => kv.Key).Select(kv => kv.Key + "=" + kv.Value)));
         return s.ToString();
     }

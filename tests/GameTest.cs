@@ -21,7 +21,7 @@ public abstract class GameTest : IDisposable
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         AdsAll.Instance.videosAvailable = true;
         Store.SetPaidForTest(false);
-        Scenes.TestMode = Scenes.EditMode = false;
+        Scenes.TestMode = Scenes.EditMode = Scenes.PauseOverride = false;
         foreach (KeyCode key in Enum.GetValues<KeyCode>()) Input.ReleaseKey(key);
         Engine.errors.Clear();
         Scenes.Register();

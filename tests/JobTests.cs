@@ -174,8 +174,9 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Pause_StopsTime_AndResumeRunsItAgain()
+    public void Pause_StopsTime_AndResumeRunsItAgain_AndTheOverrideMutesInTheBackground()
     {
+        Scenes.PauseOverride = true;
         StartWorld();
         Do("click UIManager.ClickOnPauseButton", "key D down", "wait 30");
         Assert.True(Shown("GamePauseScreen"));
@@ -184,11 +185,10 @@ public class JobTests : GameTest
         Assert.False(Shown("GamePauseScreen"));
         Assert.True(PlayerPos.x > 0.2f);
 
-        Game.usePauseOverride = true;
-        Engine.ApplicationPause(true);
+        Do("apppause true");
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(0f, AudioListener.volume);
-        Engine.ApplicationPause(false);
+        Do("apppause false");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1f, AudioListener.volume);
     }
@@ -287,6 +287,9 @@ public class JobTests : GameTest
     {
         StartWorld();
         JumpToLevel(13);
+        Do("key D down", "wait 20", "key Space down", "wait 10", "key Space up", "wait 150", "key D up");
+        Assert.True(PlayerPos.x > 3.5f);
+        Assert.Equal(13, PlayerPrefs.GetInt("savelevel1"));
         Do("click EndButtonsManager.SelfDestruct", "wait 60");
         Assert.Equal(0, Game.lastLevelTopBricksParent.childCount);
         Assert.Equal(5, Game.UsedBricksParent.childCount);
