@@ -255,7 +255,7 @@ public class JobTests : GameTest
         Assert.True(Shown("RateScreen"));
         Do("click UIManager.OnClickRateScreen");
         Assert.False(Shown("RateScreen"));
-        Assert.Equal("https://play.google.com/store/apps/details?id=com.example.trapdungeons", Application.openedURLs.Last());
+        Assert.Equal("https://play.google.com/store/apps/details?id=com.example.game", Application.openedURLs.Last());
         Do("click UIManager.ClickToGoToTwitterPage");
         Assert.Contains("twitter.com", Application.openedURLs.Last());
         Do("click UIManager.ClickToGoToFacebookPage");

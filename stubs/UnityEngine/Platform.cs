@@ -72,12 +72,12 @@ namespace UnityEngine
     {
         // Set by the host; reachable unless it says otherwise.
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static string identifier => "com.example.trapdungeons";
+        public static string identifier => "com.example.game";
         public static string persistentDataPath
         {
             get
             {
-                string path = Path.Combine(Path.GetTempPath(), "trapdungeons");
+                string path = Path.Combine(Path.GetTempPath(), "game");
                 Directory.CreateDirectory(path);
                 return path;
             }
