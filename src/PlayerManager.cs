@@ -510,8 +510,6 @@ public class PlayerManager : MonoBehaviour
             submarineTargetAngle = -submarineTargetAngle; ;
         }
 
-        transform.rotation = Quaternion.Euler(0, 0, submarineTargetAngle);
-
         Quaternion target = Quaternion.Euler(0, 0, submarineTargetAngle);
         // Rotate the transform 
         transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * 6);
@@ -884,7 +882,7 @@ public class PlayerManager : MonoBehaviour
             // skips every later check, whatever canDie is.
             if (GameManager.instance.currentWorld == GameManager.World.newWorld && GameManager.instance.currentLevel == 18)
             {
-                if (!canDie)
+                if (!canDie && !dead)
                 {
                     GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
                     GetComponent<Rigidbody2D>().velocity = Vector2.zero;

@@ -20,13 +20,13 @@ public class W1L13FireBallAddForce : MonoBehaviour
         transform.GetChild(0).GetComponent<Rigidbody2D>().AddForce(new Vector2(forceX, forceY), ForceMode2D.Force);
         for (int i = 1; i < transform.childCount; i++)
         {
-            forceX = Random.Range(90, forceX);
-            forceY = Random.Range(90, forceY);
+            float randomForceX = Random.Range(90, forceX);
+            float randomForceY = Random.Range(90, forceY);
             int rand = Random.Range(0, 2);
-            if (rand == 1) forceX = forceX; else forceX = -forceX;
+            if (rand == 1) randomForceX = randomForceX; else randomForceX = -randomForceX;
 
             transform.GetChild(i).GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
-            transform.GetChild(i).GetComponent<Rigidbody2D>().AddForce(new Vector2(forceX, forceY), ForceMode2D.Force);
+            transform.GetChild(i).GetComponent<Rigidbody2D>().AddForce(new Vector2(randomForceX, randomForceY), ForceMode2D.Force);
         }
     }
 

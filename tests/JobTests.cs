@@ -279,6 +279,7 @@ public class JobTests : GameTest
         Assert.True(Find("ExtraLongSpike").transform.position.x < spike.x);
         Assert.Equal(RigidbodyType2D.Dynamic, Find("FireBall0").GetComponent<Rigidbody2D>().bodyType);
         Assert.Equal(0f, Find("FireStick").GetComponent<RotateCircularSpike>().rotateSpeed);
+        Assert.Equal(100f, Find("FireStick").GetComponent<W1L13FireBallAddForce>().forceX);
         Assert.Equal(1, Find("Cannon").transform.childCount - 4);
     }
 
