@@ -23,7 +23,7 @@ public class W1L13FireBallAddForce : MonoBehaviour
             float randomForceX = Random.Range(90, forceX);
             float randomForceY = Random.Range(90, forceY);
             int rand = Random.Range(0, 2);
-            if (rand == 1) randomForceX = randomForceX; else randomForceX = -randomForceX;
+            if (rand != 1) randomForceX = -randomForceX;
 
             transform.GetChild(i).GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
             transform.GetChild(i).GetComponent<Rigidbody2D>().AddForce(new Vector2(randomForceX, randomForceY), ForceMode2D.Force);
