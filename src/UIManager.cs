@@ -435,15 +435,15 @@ public class UIManager : MonoBehaviour
 
     //rate screen
 
-    private static string keyRemoveAds = "Rate";
+    private static string keyRate = "Rate";
     /// <summary>
     /// Stored as 0/1 under the "Rate" key; a missing key reads as false.
     /// </summary>
     public bool _Rate
     {
-        get { return PlayerPrefs.GetInt(keyRemoveAds, 0) == 1; }
+        get { return PlayerPrefs.GetInt(keyRate, 0) == 1; }
 
-        set { PlayerPrefs.SetInt(keyRemoveAds, value ? 1 : 0); }
+        set { PlayerPrefs.SetInt(keyRate, value ? 1 : 0); }
     }
 
     /// <summary>
