@@ -757,8 +757,7 @@ public class GameManager : MonoBehaviour {
     public IEnumerator HideEndText()
     {
 		while (true) {
-			String text = "";
-			text = endText.text;
+			String text = endText.text;
 		text = text.Remove(text.Length - 1);
 			endText.text = text;
 
@@ -779,7 +778,6 @@ public class GameManager : MonoBehaviour {
     {
 
 		for (int length = 1; length <= errorStr.Length; length++) {
-		String text = endText.text;
 		String tempText= errorStr.Substring(0, length);
 		endText.text = tempText;
 
@@ -795,7 +793,6 @@ public class GameManager : MonoBehaviour {
     {
 
 		for (int length = 1; length <= finalText.Length; length++) {
-		String text = endText.text;
 		String tempText= finalText.Substring(0, length);
 		endText.text = tempText;
 
@@ -972,7 +969,7 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     void OnApplicationPause(bool isPaused)
     {
-        if (usePauseOverride && isPaused != _isPaused && usePauseOverride)
+        if (usePauseOverride && isPaused != _isPaused)
         {
             PauseOverride(isPaused);
         }
