@@ -103,7 +103,7 @@ public class GameManager : MonoBehaviour {
 	private static bool _isPaused;
 	private bool _pass1leveltoCallRateScreen;
 
-	#region Firebase
+	#region SavedLevels
 	/// <summary>
 	/// PlayerPrefs keys for the furthest level reached in each world; changing them makes saved
 	/// progress start again from 0.
