@@ -507,7 +507,7 @@ public class PlayerManager : MonoBehaviour
         // A mirrored submarine faces left, so the tilt is mirrored too.
         if (transform.GetChild(3).localScale.x < 0)
         {
-            submarineTargetAngle = -submarineTargetAngle; ;
+            submarineTargetAngle = -submarineTargetAngle;
         }
 
         Quaternion target = Quaternion.Euler(0, 0, submarineTargetAngle);
@@ -867,7 +867,7 @@ public class PlayerManager : MonoBehaviour
             SwitchControls(CurrentControls.submarine);
             AnimationTriggerManager.instance.HideLevel8Submarine();
             // The last scale written to child 3 wins, so the submarine starts facing right.
-            transform.GetChild(3).gameObject.transform.localScale = new Vector3(-1, 1f, 1f);
+            transform.GetChild(3).localScale = new Vector3(-1, 1f, 1f);
             GetComponent<PlayerOxygenBar>().StopDepletingOxygen();
             GetComponent<DropBombs>().StartDroppingBombs();
             transform.GetChild(3).localScale = new Vector3(1, 1, 1);
