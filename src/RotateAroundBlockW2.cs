@@ -20,8 +20,6 @@ public class RotateAroundBlockW2 : MonoBehaviour
         _angle = 4.695f;
         // Radius comes from the scene distance and overrides the inspector value.
         Radius = Vector3.Distance(transform.position, box.position);
-        Vector2 offset = new Vector2(Mathf.Sin(_angle), Mathf.Cos(_angle)) * Radius;
-        Radius = Vector3.Distance(transform.position, box.position);
     }
     public void StartRotating()
     {

@@ -21,8 +21,6 @@ public class RotateBlockAroundBrick : MonoBehaviour
         _angle = 4.695f;
         // Radius is taken from the scene placement, not the inspector.
         Radius = Vector3.Distance(transform.position, box.position);
-        Vector2 offset = new Vector2(Mathf.Sin(_angle), Mathf.Cos(_angle)) * Radius;
-        Radius = Vector3.Distance(transform.position, box.position);
     }
     public void StartRotating()
     {
